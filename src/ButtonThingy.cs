@@ -2,7 +2,6 @@ using System;
 using MelonLoader;
 using UnityEngine;
 
-using MelonLoader;
 using HarmonyLib;
 using StressLevelZero.Data;
 
