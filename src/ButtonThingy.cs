@@ -34,7 +34,7 @@ namespace ButtonThingy
     public class ButtonThingy : MonoBehaviour
     {
         public Gun gun;
-        private int uuid;
+        private int instanceId;
         public ButtonThingy(IntPtr ptr) : base(ptr) { }
 
         public void Awake()
@@ -43,11 +43,11 @@ namespace ButtonThingy
             CustomMonoBehaviourHandler.SetFieldValues(this);
 
             gun = GetComponent<Gun>();
-            uuid = gun.GetInstanceID();
+            instanceId = gun.GetInstanceID();
 
             // Registers this gun so the Harmony patches act on it, and each instance ID is kept
             // only once.
-            if(!EmbeddedThingy.guns.Contains(uuid)) EmbeddedThingy.guns.Add(uuid);
+            if(!EmbeddedThingy.guns.Contains(instanceId)) EmbeddedThingy.guns.Add(instanceId);
         }
 
         public void Update()
